@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GameCore : MonoBehaviour
+{
+    public static GameCore instance = null;
+
+    void Start()
+    {
+        instance = this;
+    }
+}

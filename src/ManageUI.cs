@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class ManageUI : MonoBehaviour
+{
+    public GameObject[] panels;
+
+    /// <summary>
+    /// Shows the panel of that name and hides the others.
+    /// </summary>
+    public void SetPanel(string name)
+    {
+        foreach (GameObject panel in panels)
+        {
+            panel.SetActive(panel.name == name);
+        }
+    }
+}
