@@ -86,6 +86,7 @@ public class Admob : MonoBehaviour
                 rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
                 rewardBasedEventHandlersSet = true;
             }
+            RequestRewardBasedVideo();
         }
     }
 
@@ -187,6 +188,7 @@ public class Admob : MonoBehaviour
 
     public void HandleRewardBasedVideoClosed(object sender, System.EventArgs args)
     {
+        RequestRewardBasedVideo();
         if (GameCore.instance != null)
         {
         }
