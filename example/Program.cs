@@ -9,18 +9,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
     static void Main()
     {
-        Application.productName = "Blocks";
-        Application.identifier = "com.example.blocks";
-        Screen.width = 800;
-        Screen.height = 600;
-        SceneManager.sceneBuilder = scene => { if (scene == "game") BuildGame(); };
-        new GameObject("Init").AddComponent<Init>();
-        EngineLoop.Frame();
-        EngineLoop.Frame();
+        Start();
 
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -35,6 +28,19 @@ static class Program
             EngineLoop.Frame();
         }
         EngineLoop.Quit();
+    }
+
+    /// <summary>What Unity's project settings and first scene set up; runs Init, then the game scene's Start.</summary>
+    public static void Start()
+    {
+        Application.productName = "Blocks";
+        Application.identifier = "com.example.blocks";
+        Screen.width = 800;
+        Screen.height = 600;
+        SceneManager.sceneBuilder = scene => { if (scene == "game") BuildGame(); };
+        new GameObject("Init").AddComponent<Init>();
+        EngineLoop.Frame();
+        EngineLoop.Frame();
     }
 
     /// <summary>Object.member [args]: what the inspector and the UI's buttons do.</summary>
@@ -116,7 +122,7 @@ static class Program
         sound.music_off = new Sprite { name = "music_off" };
 
         Admob ads = Make("Ads").AddComponent<Admob>();
-        ads.id_file = new TextAsset(File.ReadAllText("src/ad_ids.txt"));
+        ads.id_file = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ad_ids.txt")));
         ads.use_banners = ads.use_interstitials = ads.use_video = true;
         ads.ad_video_id = "test-rewarded-video-id";
         Make("GameCore").AddComponent<GameCore>();

@@ -3,6 +3,8 @@
 // the events in the order an ad raises them. Each load, show, close and destroy prints a line.
 using System;
 
+#pragma warning disable CS0067 // the stand-in never fails to load nor leaves the application
+
 namespace GoogleMobileAds.Api
 {
     public enum Gender { Unknown, Male, Female }
