@@ -63,6 +63,8 @@ public class Screenshots : MonoBehaviour
         // The feature shot has a fixed name, so each capture replaces the last one.
         Application.CaptureScreenshot(str);
         Debug.Log("screen saved: " + str);
+        // The capture is queued, so the UI comes back only after the next frame's end.
+        yield return new WaitForEndOfFrame();
         canvas_obj.SetActive(true);
     }
 }

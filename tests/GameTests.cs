@@ -122,6 +122,7 @@ public class GameTests
         Press(KeyCode.O);
         Press(KeyCode.O);
         Press(KeyCode.P);
+        EngineLoop.Frame();
         Assert.All(files, file => Assert.True(File.Exists(file)));
         Assert.NotNull(GameObject.Find("Canvas"));
     }
