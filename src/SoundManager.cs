@@ -22,10 +22,10 @@ public class SoundManager : MonoBehaviour
         // The static list is rebuilt on each Start; Play calls before then find a null list.
         sounds = new ArrayList();
 
-        AudioSource[] song = GetComponentsInChildren<AudioSource>();
-        foreach (AudioSource ss in song)
+        AudioSource[] sources = GetComponentsInChildren<AudioSource>();
+        foreach (AudioSource source in sources)
         {
-            sounds.Add(ss);
+            sounds.Add(source);
         }
 
         // Only the presence of the key matters, so the stored value 0 still means off.
@@ -108,11 +108,11 @@ public class SoundManager : MonoBehaviour
     {
         if (GlobalVars.sounds)
         {
-            foreach (AudioSource bs in sounds)
+            foreach (AudioSource source in sounds)
             {
-                if (bs.gameObject.name == str)
+                if (source.gameObject.name == str)
                 {
-                    bs.Play();
+                    source.Play();
                 }
             }
         }
@@ -122,14 +122,14 @@ public class SoundManager : MonoBehaviour
     {
         if (GlobalVars.sounds)
         {
-            foreach (AudioSource bs in sounds)
+            foreach (AudioSource source in sounds)
             {
-                if (bs.gameObject.name == str)
+                if (source.gameObject.name == str)
                 {
                     // The pitch stays on the source and also applies to later plays without a
                     // pitch.
-                    bs.pitch = pitch;
-                    bs.Play();
+                    source.pitch = pitch;
+                    source.Play();
                 }
             }
         }
@@ -142,11 +142,11 @@ public class SoundManager : MonoBehaviour
     {
         if (GlobalVars.music)
         {
-            foreach (AudioSource bs in sounds)
+            foreach (AudioSource source in sounds)
             {
-                if (bs.gameObject.name == str)
+                if (source.gameObject.name == str)
                 {
-                    bs.Play();
+                    source.Play();
                 }
             }
         }
