@@ -146,7 +146,6 @@ public class Admob : MonoBehaviour
 
     private void RequestRewardBasedVideo()
     {
-        string adUnitId = ad_video_id;
         // Skips the request while a video is already loaded, so repeated calls do not replace a
         // ready ad.
         if (!rewardBasedVideo.IsLoaded())
@@ -154,7 +153,7 @@ public class Admob : MonoBehaviour
             // Create an empty ad request.
             AdRequest request = new AdRequest.Builder().Build();
             // Load the rewarded video ad with the request.
-            rewardBasedVideo.LoadAd(request, adUnitId);
+            rewardBasedVideo.LoadAd(request, ad_video_id);
         }
     }
 
@@ -169,11 +168,8 @@ public class Admob : MonoBehaviour
     //Video
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
-
         // The reward amount is truncated, e.g. 2.9 becomes 2 gold.
-        int gold_earned = Mathf.FloorToInt((float)amount);
+        int gold_earned = Mathf.FloorToInt((float)args.Amount);
 
         if (GameCore.instance != null)
         {

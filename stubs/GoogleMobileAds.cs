@@ -30,7 +30,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type;
         public double Amount;
     }
 
@@ -95,7 +94,7 @@ namespace GoogleMobileAds.Api
             Console.WriteLine("rewarded video shown: " + id);
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward { Amount = 1 });
             Console.WriteLine("rewarded video closed: " + id);
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
